@@ -70,21 +70,24 @@ namespace ELUSBRTPrintLibrary.Tests
             Assert.False(HasColour(page, Color.Red, shared(25), 13 * y / 14));
         }
 
-        // The column of each flat series is given in eighths of the page width.
+        // The column of each flat series is given in eighths of the page width; 0 where the
+        // series is on its scale.
         [Theory]
-        [InlineData(20, 20, 5, 12, 30, 80, "Red", 6)]   // flat temperature, moving dew point
-        [InlineData(20, 20, 20, 20, 30, 80, "Red", 5)]  // zero shared span
-        [InlineData(20, 20, 20, 20, 30, 80, "Green", 5)]
-        [InlineData(20, 20, 10, 10, 30, 80, "Red", 6)]  // flat temperature and dew point that differ
-        [InlineData(20, 20, 10, 10, 30, 80, "Green", 2)]
-        [InlineData(15, 25, 5, 12, 50, 50, "Blue", 4)]  // flat humidity
-        public void DrawsAFlatSeriesAtItsFixedColumn(float t0, float t1, float d0, float d1, float h0, float h1, string colour, int eighths)
+        [InlineData(20, 20, 5, 12, 30, 80, 6, 0, 0)]    // flat temperature, moving dew point
+        [InlineData(20, 20, 20, 20, 30, 80, 5, 5, 0)]   // zero shared span
+        [InlineData(20, 20, 10, 10, 30, 80, 6, 2, 0)]   // flat temperature and dew point that differ
+        [InlineData(15, 25, 5, 12, 50, 50, 0, 0, 4)]    // flat humidity
+        public void DrawsAFlatSeriesAtItsFixedColumn(float t0, float t1, float d0, float d1, float h0, float h1, int temperatureEighths, int dewPointEighths, int humidityEighths)
         {
             float[] temperature = Series(t0, t1), dewPoint = Series(d0, d1), humidity = Series(h0, h1);
             PrintForm form = new PrintForm(humidity, dewPoint, temperature, MinMax(temperature, humidity, dewPoint));
             Bitmap page = PrintToBitmap(form);
 
-            Assert.True(HasColour(page, Color.FromName(colour), eighths * page.Width / 8, page.Height / 3));
+            int[] eighths = { temperatureEighths, dewPointEighths, humidityEighths };
+            Color[] colours = { Color.Red, Color.Green, Color.Blue };
+            for (int i = 0; i < eighths.Length; i++)
+                if (eighths[i] != 0)
+                    Assert.True(HasColour(page, colours[i], eighths[i] * page.Width / 8, page.Height / 3), colours[i].Name);
         }
 
         [Fact]
