@@ -38,8 +38,8 @@ namespace ELUSBRTPrintLibrary.Tests
             return Math.Abs(pixel.R - colour.R) < 60 && Math.Abs(pixel.G - colour.G) < 60 && Math.Abs(pixel.B - colour.B) < 60;
         }
 
-        // True when the colour is found within a pixel of column px, in the ten rows that end at
-        // py and run towards the middle of the page.
+        // True when the colour is found within a pixel of column px, in the ten rows from py
+        // towards the middle of the page.
         static bool HasColour(Bitmap page, Color colour, float px, float py)
         {
             int step = py > page.Height / 2 ? -1 : 1;
