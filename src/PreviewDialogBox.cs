@@ -73,7 +73,6 @@ namespace ELUSBRTPrintLibrary
         {
             if (m_printDialog.ShowDialog() == DialogResult.OK)
             {
-                m_printDocument.PrinterSettings = m_printDialog.PrinterSettings;
                 // The preview leaves its own controller on the document; print to the printer.
                 m_printDocument.PrintController = new StandardPrintController();
                 m_printDocument.Print();
