@@ -33,6 +33,11 @@ namespace ELUSBRTPrintLibrary.Tests
             return (Bitmap)controller.GetPreviewPageInfo()[0].Image;
         }
 
+        static Bitmap PrintPage(float[] temperature, float[] dewPoint, float[] humidity)
+        {
+            return PrintToBitmap(new PrintForm(humidity, dewPoint, temperature, MinMax(temperature, humidity, dewPoint)));
+        }
+
         static bool IsColour(Color pixel, Color colour)
         {
             return Math.Abs(pixel.R - colour.R) < 60 && Math.Abs(pixel.G - colour.G) < 60 && Math.Abs(pixel.B - colour.B) < 60;
@@ -53,9 +58,7 @@ namespace ELUSBRTPrintLibrary.Tests
         [Fact]
         public void PrintsEachSeriesWhereTheScalesPutIt()
         {
-            float[] temperature = Series(15, 25), dewPoint = Series(5, 12), humidity = Series(80, 30);
-            PrintForm form = new PrintForm(humidity, dewPoint, temperature, MinMax(temperature, humidity, dewPoint));
-            Bitmap page = PrintToBitmap(form);
+            Bitmap page = PrintPage(Series(15, 25), Series(5, 12), Series(80, 30));
             int x = page.Width, y = page.Height;
 
             // Temperature and dew point share the scale 5..25, humidity has its own, 30..80.
@@ -79,9 +82,7 @@ namespace ELUSBRTPrintLibrary.Tests
         [InlineData(15, 25, 5, 12, 50, 50, 0, 0, 4)]    // flat humidity
         public void DrawsAFlatSeriesAtItsFixedColumn(float t0, float t1, float d0, float d1, float h0, float h1, int temperatureEighths, int dewPointEighths, int humidityEighths)
         {
-            float[] temperature = Series(t0, t1), dewPoint = Series(d0, d1), humidity = Series(h0, h1);
-            PrintForm form = new PrintForm(humidity, dewPoint, temperature, MinMax(temperature, humidity, dewPoint));
-            Bitmap page = PrintToBitmap(form);
+            Bitmap page = PrintPage(Series(t0, t1), Series(d0, d1), Series(h0, h1));
 
             int[] eighths = { temperatureEighths, dewPointEighths, humidityEighths };
             Color[] colours = { Color.Red, Color.Green, Color.Blue };
@@ -129,10 +130,9 @@ namespace ELUSBRTPrintLibrary.Tests
             }
             try
             {
-                float[] temperature = Series(15, 25), dewPoint = Series(5, 12), humidity = Series(30, 80);
-                PrintForm form = new PrintForm(humidity, dewPoint, temperature, MinMax(temperature, humidity, dewPoint));
-                Bitmap page = PrintToBitmap(form);
+                Bitmap page = PrintPage(Series(15, 25), Series(5, 12), Series(30, 80));
 
+                // The first temperature, 15, on the shared scale 5..25.
                 Assert.True(HasColour(page, Color.Red, page.Width / 8 + 10 * 3f * page.Width / 80, 13 * page.Height / 14));
             }
             finally
