@@ -309,9 +309,9 @@ namespace ELUSBRTPrintLibrary
             // (nDataCount - i) steps.
             for (int i = nDataCount; i > 0; i--)
             {
-				// When temperature is flat but the shared span is not, the temperature is drawn at
-				// the fMax mark (3x/4).
-				if (fMaxTemperature != 0 && fTemperatureRange != 0)
+				// A flat temperature is drawn on the full scale too. Only when the dew point is flat
+				// as well is it drawn at the fMax mark (3x/4).
+				if (fMaxTemperature != 0 && (fTemperatureRange != 0 || fMaxDewPoint != 0))
 					dataTempGraph[i-1]	= new PointF(x/8+(m_aTemperature[i-1]-fMin)*xTempValue, y/14+(nDataCount-i)*yPosition);
 				else if (fMaxTemperature == 0)
 					dataTempGraph[i-1]	= new PointF(5*x/8, y/14+(nDataCount-i)*yPosition);
@@ -324,8 +324,9 @@ namespace ELUSBRTPrintLibrary
 				else
 			        dataHumidityGraph[i-1] = new PointF(4*x/8, y/14+(nDataCount-i)*yPosition);
 
-				// A flat dew point with a nonzero shared span is drawn at the fMin mark (x/4).
-				if (fMaxTemperature != 0 && fMaxDewPoint != 0)
+				// A flat dew point is drawn on the full scale too. Only when the temperature is flat
+				// as well is it drawn at the fMin mark (x/4).
+				if (fMaxTemperature != 0 && (fTemperatureRange != 0 || fMaxDewPoint != 0))
 					dataDewGraph[i-1] = new PointF(x/8 + (m_aDewPoint[i-1] - fMin)*(xTempValue), y/14+(nDataCount-i)*yPosition);
 				else if (fMaxTemperature == 0)
 					dataDewGraph[i-1] = new PointF(5*x/8, y/14+(nDataCount-i)*yPosition);

@@ -73,10 +73,11 @@ namespace ELUSBRTPrintLibrary.Tests
             Assert.False(HasColour(page, Color.Red, shared(25), 13 * y / 14));
         }
 
-        // The column of each flat series is given in eighths of the page width; 0 where the
-        // series is on its scale.
+        // The column of each flat series is given in eighths of the page width; 0 for a series
+        // that moves.
         [Theory]
-        [InlineData(20, 20, 5, 12, 30, 80, 6, 0, 0)]    // flat temperature, moving dew point
+        [InlineData(20, 20, 5, 12, 30, 80, 7, 0, 0)]    // flat temperature at the top of the scale, moving dew point
+        [InlineData(15, 25, 10, 10, 30, 80, 0, 1, 0)]   // flat dew point at the bottom of the scale, moving temperature
         [InlineData(20, 20, 20, 20, 30, 80, 5, 5, 0)]   // zero shared span
         [InlineData(20, 20, 10, 10, 30, 80, 6, 2, 0)]   // flat temperature and dew point that differ
         [InlineData(15, 25, 5, 12, 50, 50, 0, 0, 4)]    // flat humidity
