@@ -349,7 +349,7 @@ namespace ELUSBRTPrintLibrary
             {
                 Microsoft.Win32.RegistryKey kVersion = Microsoft.Win32.Registry.CurrentUser;
                 string strRegPath = "SOFTWARE\\Lansano Electronics Ltd.\\EL-USB-RT\\Settings";
-                Microsoft.Win32.RegistryKey kSetting = kVersion.OpenSubKey(strRegPath);
+                using (Microsoft.Win32.RegistryKey kSetting = kVersion.OpenSubKey(strRegPath))
                 if (kSetting != null)
                 {
                     object objHeaderText = kSetting.GetValue("HeaderTextForPrint");
@@ -374,11 +374,21 @@ namespace ELUSBRTPrintLibrary
             }
 
             // graph header and footer
-            e.Graphics.DrawString(header, new Font(fontNamePrint, fontSizePrint, FontStyle.Bold), new SolidBrush(Color.Black), x - 50, y / 2 - header.Length * fontSizePrint / 2, rVert);
+            System.Drawing.Font fontHeaderFooter = new Font(fontNamePrint, fontSizePrint, FontStyle.Bold);
+            e.Graphics.DrawString(header, fontHeaderFooter, solidBrushBlack, x - 50, y / 2 - header.Length * fontSizePrint / 2, rVert);
             // The header sits near the right edge and the footer near the left. Both are centred
             // vertically by treating each character as fontSizePrint units tall. For example, 26
             // characters at size 10 start at y/2 - 130.
-            e.Graphics.DrawString(footer, new Font(fontNamePrint, fontSizePrint, FontStyle.Bold), new SolidBrush(Color.Black), 22, y / 2 - footer.Length * fontSizePrint / 2, rVert);
+            e.Graphics.DrawString(footer, fontHeaderFooter, solidBrushBlack, 22, y / 2 - footer.Length * fontSizePrint / 2, rVert);
+
+            fontHeaderFooter.Dispose();
+            solidBrushBlack.Dispose();
+            rVert.Dispose();
+            fontPrinting.Dispose();
+            pPenDew.Dispose();
+            pPenHum.Dispose();
+            pPenTemp.Dispose();
+            pPen.Dispose();
         }
     }
 }
