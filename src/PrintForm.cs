@@ -238,8 +238,8 @@ namespace ELUSBRTPrintLibrary
 	        // span. For example, 30..80 gives labels every 5.
 	        if (fMaxHumidity != 0)
 	        {
-                float[] xHumVlaue;
-		        xHumVlaue = new float[]{float.Parse(m_aMinMaxValue[5].ToString()), 
+                float[] xHumValue;
+		        xHumValue = new float[]{float.Parse(m_aMinMaxValue[5].ToString()), 
                             float.Parse(m_aMinMaxValue[5].ToString()) + 1*(float)(fMaxHumidity/10.0), 
                             float.Parse(m_aMinMaxValue[5].ToString()) + 2*(float)(fMaxHumidity/10.0), 
                             float.Parse(m_aMinMaxValue[5].ToString()) + 3*(float)(fMaxHumidity/10.0), 
@@ -265,17 +265,17 @@ namespace ELUSBRTPrintLibrary
 		        e.Graphics.DrawLine(pPen, x/8 + 9*((float)(fMaxHumidity/10.0) * xHumScale), 13*y/14-5, x/8 + 9*((float)(fMaxHumidity/10.0) * xHumScale), 13*y/14+2);
 		        e.Graphics.DrawLine(pPen, x/8 + fMaxHumidity*xHumScale, 13*y/14-5, x/8 + fMaxHumidity*xHumScale, 13*y/14+2);
 
-		        e.Graphics.DrawString(xHumVlaue[0].ToString(), fontPrinting, solidBrushBlack, x/8, 13*y/14+20, rVert);
-                e.Graphics.DrawString(xHumVlaue[1].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 1 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
-                e.Graphics.DrawString(xHumVlaue[2].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 2 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
-                e.Graphics.DrawString(xHumVlaue[3].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 3 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
-                e.Graphics.DrawString(xHumVlaue[4].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 4 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
-                e.Graphics.DrawString(xHumVlaue[5].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 5 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
-                e.Graphics.DrawString(xHumVlaue[6].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 6 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
-                e.Graphics.DrawString(xHumVlaue[7].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 7 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
-                e.Graphics.DrawString(xHumVlaue[8].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 8 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
-                e.Graphics.DrawString(xHumVlaue[9].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 9 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
-                e.Graphics.DrawString(xHumVlaue[10].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + fMaxHumidity * xHumScale, 13 * y / 14 + 20, rVert);
+		        e.Graphics.DrawString(xHumValue[0].ToString(), fontPrinting, solidBrushBlack, x/8, 13*y/14+20, rVert);
+                e.Graphics.DrawString(xHumValue[1].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 1 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
+                e.Graphics.DrawString(xHumValue[2].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 2 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
+                e.Graphics.DrawString(xHumValue[3].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 3 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
+                e.Graphics.DrawString(xHumValue[4].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 4 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
+                e.Graphics.DrawString(xHumValue[5].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 5 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
+                e.Graphics.DrawString(xHumValue[6].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 6 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
+                e.Graphics.DrawString(xHumValue[7].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 7 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
+                e.Graphics.DrawString(xHumValue[8].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 8 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
+                e.Graphics.DrawString(xHumValue[9].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + 9 * ((float)(fMaxHumidity / 10.0) * xHumScale), 13 * y / 14 + 20, rVert);
+                e.Graphics.DrawString(xHumValue[10].ToString("00.0").TrimStart(new Char[] { '+', '0' }), fontPrinting, solidBrushBlack, x / 8 + fMaxHumidity * xHumScale, 13 * y / 14 + 20, rVert);
 	        }
 	        else
 	        {
