@@ -176,7 +176,7 @@ namespace ELUSBRTPrintLibrary
 	        {
 		        // Units per degree across the 3x/4 width. For example, x = 850 and a span of 20
 		        // give 637.5/20 ≈ 31.9.
-		        xTempValue = (((float)(3)*x)/((float)(4)*fMaxTemperature));
+		        xTempValue = 3f*x/(4*fMaxTemperature);
                 float fInterval = (float)(fMaxTemperature / 7.0);
 		        float[] tempValue;
 
@@ -252,7 +252,7 @@ namespace ELUSBRTPrintLibrary
 					        float.Parse(m_aMinMaxValue[5].ToString()) + 10*(float)(fMaxHumidity/10.0)};
 
 		        // Units per humidity percent across the same 3x/4 width.
-		        xHumScale = (((float)(3)*x)/((float)(4)*fMaxHumidity));
+		        xHumScale = 3f*x/(4*fMaxHumidity);
 
 		        e.Graphics.DrawLine(pPen, x/8 + 1*((float)(fMaxHumidity/10.0) * xHumScale), 13*y/14-5, x/8 + 1*((float)(fMaxHumidity/10.0) * xHumScale), 13*y/14+2);
 		        e.Graphics.DrawLine(pPen, x/8 + 2*((float)(fMaxHumidity/10.0) * xHumScale), 13*y/14-5, x/8 + 2*((float)(fMaxHumidity/10.0) * xHumScale), 13*y/14+2);
