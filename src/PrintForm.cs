@@ -347,9 +347,8 @@ namespace ELUSBRTPrintLibrary
             // not convert to Int16.
             try
             {
-                Microsoft.Win32.RegistryKey kVersion = Microsoft.Win32.Registry.CurrentUser;
                 string strRegPath = "SOFTWARE\\Lansano Electronics Ltd.\\EL-USB-RT\\Settings";
-                using (Microsoft.Win32.RegistryKey kSetting = kVersion.OpenSubKey(strRegPath))
+                using (Microsoft.Win32.RegistryKey kSetting = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(strRegPath))
                 if (kSetting != null)
                 {
                     object objHeaderText = kSetting.GetValue("HeaderTextForPrint");
